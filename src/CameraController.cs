@@ -37,7 +37,7 @@ public class CameraController : MonoBehaviour {
 
 
     public void SetTarget(Transform t) {
-     
+        overrideFollowTarget = t;
     }
 
 

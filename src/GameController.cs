@@ -37,6 +37,11 @@ public class GameController : MonoBehaviour {
     public int numberOfObelisks;
 
     public GameObject player;
+
+    public float dayLength;
+    public FlowerManager flowerManager;
+    public BillBehavior bill;
+    float dayTime;
     void Awake() {
         Instance = this;
     }
@@ -227,6 +232,20 @@ public class GameController : MonoBehaviour {
         if (gameOver) {
             gameOverScreen.SetActive(true);
 
+        }
+
+        // At each day's end the flowers grow and every obelisk still owed stones under an
+        // agreement bills the player.
+        dayTime += Time.deltaTime;
+        if (dayTime >= dayLength) {
+            dayTime = 0;
+            flowerManager.Propagate();
+            foreach (ObeliskController ob in ObeliskManager.AllObelisks) {
+                if (PlayerController.Instance.agreements.Contains(ob.obID) && ob.playerDebt > 0) {
+                    ob.delinquent = true;
+                    bill.WriteBill(ob);
+                }
+            }
         }
 
     }

@@ -38,7 +38,7 @@ public class GridFunctions : MonoBehaviour
     /// <summary>
     /// Scans x from -range to range on the centre row, plus only the cells directly above and
     /// below, since the diagonal filter drops every other cell with j of 1 or -1. For range 2 that
-    /// checks up to five cells, only those with ground.
+    /// checks up to six cells, only those with ground.
     /// </summary>
     public List<Vector3Int> getRange(Vector3Int coords, int range)
     {
@@ -48,7 +48,7 @@ public class GridFunctions : MonoBehaviour
             for (int j = -1; j <= 1; j++)
             {
                 if (i == 0 && j == 0) continue;  //if the neighbor is this block, skip it.
-                if (Math.Abs(i) + Math.Abs(j) > 1) continue;    //no diagonals
+                if (i != 0 && j != 0) continue;    //no diagonals
                 Vector3Int neighborGridPos = new Vector3Int(coords.x + i, coords.y + j, 0);
                 if (groundMap.HasTile(neighborGridPos)) neighbors.Add(neighborGridPos);
             }

@@ -41,7 +41,7 @@ public class NeighborBehavior : CursorInteractableMB
         audioSource = GetComponent<AudioSource>();  //Need a separate audio source so that neighbors can talk at the same time we run the rest of the SFX!
 
         //Create or associate a domain!
-        int domainID = UnityEngine.Random.Range(0, ObeliskManager.AllObelisks.Count);
+        int domainID = UnityEngine.Random.Range(1, ObeliskManager.AllObelisks.Count + 1);
         obelisk = ObeliskManager.GetByID(domainID);
         // Debt ranges 20 to 999, since the upper bound is exclusive.
         debt = UnityEngine.Random.Range(20,1000);
