@@ -42,7 +42,7 @@ public class PlayerController : MonoBehaviour
         if (!groundMap.HasTile(new Vector3Int(playerGridPosition.x, playerGridPosition.y, 0)) && !falling) {
             falling = true;
             walking = false;
-            GetComponent<Rigidbody2D>().gravityScale = 1;
+            GetComponent<Rigidbody2D>().gravityScale = 15;
         }
 
         if (walking) {
