@@ -36,7 +36,7 @@ namespace UnityEngine
             }
             foreach (Component copy in clone.components)
                 for (Type t = copy.GetType(); t != typeof(Object); t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    foreach (FieldInfo f in t.GetFields(Engine.Members | BindingFlags.DeclaredOnly))
                     {
                         object v = f.GetValue(copy);
                         if (v is ICollection && !(v is Array)) f.SetValue(copy, Activator.CreateInstance(v.GetType(), v));
@@ -139,6 +139,7 @@ namespace UnityEngine
     /// <summary>What the Unity player does: builds scenes, calls the scripts' messages, runs the frames.</summary>
     public static class Engine
     {
+        internal const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         internal static List<GameObject> scene = new List<GameObject>();
         public static IReadOnlyList<GameObject> Objects => scene;
         internal static List<GameObject> dying = new List<GameObject>();
@@ -159,9 +160,9 @@ namespace UnityEngine
         /// <summary>Sets a serialized private field, as a scene file would.</summary>
         public static void Serialize(object target, string field, object value)
         {
-            Type t = target.GetType();
-            while (t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null) t = t.BaseType;
-            t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+            FieldInfo found = null;
+            for (Type t = target.GetType(); found == null; t = t.BaseType) found = t.GetField(field, Members);
+            found.SetValue(target, value);
         }
 
         /// <summary>Ends the current scene's objects and builds scene i; its objects then get Awake.</summary>
@@ -193,7 +194,7 @@ namespace UnityEngine
 
         internal static object Call(MonoBehaviour m, string message, params object[] args)
         {
-            MethodInfo method = m.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            MethodInfo method = m.GetType().GetMethod(message, Members);
             return method == null ? null : Run(() => method.Invoke(m, args));
         }
 
