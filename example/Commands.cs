@@ -81,7 +81,7 @@ public static class Commands
             screen.Append($"player at cell {player.groundMap.WorldToCell(player.transform.position)}, input {(player.inputLock ? "locked" : "free")}, agreements: {string.Join(", ", player.agreements)}\n");
         foreach (ObeliskController ob in ObeliskManager.AllObelisks.Where(ob => ob != null))
             screen.Append($"obelisk {ob.obID} {ob.obName}, height {ob.obHeight}, debt {ob.playerDebt}{(ob.delinquent ? ", DELINQUENT" : "")}\n");
-        foreach (GameObject g in Engine.Objects.Where(g => g.activeInHierarchy))
+        foreach (GameObject g in Engine.Active)
         {
             Text text = g.GetComponent<Text>();
             if (text != null && text.enabled && text.text.Trim() != "")

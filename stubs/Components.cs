@@ -39,7 +39,7 @@ namespace UnityEngine
     /// <summary>No renderer: the screen lies over the world one to one.</summary>
     public class Camera : Behaviour
     {
-        public static Camera main => Engine.scene.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+        public static Camera main => Engine.Active.Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
     }
 

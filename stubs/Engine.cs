@@ -76,8 +76,8 @@ namespace UnityEngine
             return c;
         }
 
-        public static GameObject Find(string name) => Engine.scene.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        public static GameObject FindWithTag(string tag) => Engine.scene.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
+        public static GameObject Find(string name) => Engine.Active.FirstOrDefault(g => g.name == name);
+        public static GameObject FindWithTag(string tag) => Engine.Active.FirstOrDefault(g => g.tag == tag);
     }
 
     public class Component : Object
@@ -141,7 +141,8 @@ namespace UnityEngine
     {
         internal const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         internal static List<GameObject> scene = new List<GameObject>();
-        public static IReadOnlyList<GameObject> Objects => scene;
+        /// <summary>The scene's objects that are active in the hierarchy, as a snapshot.</summary>
+        public static List<GameObject> Active => scene.Where(g => g.activeInHierarchy).ToList();
         internal static List<GameObject> dying = new List<GameObject>();
         internal static bool building;
         internal static int activeScene, pendingScene = -1;
@@ -198,7 +199,7 @@ namespace UnityEngine
             return method == null ? null : Run(() => method.Invoke(m, args));
         }
 
-        static List<MonoBehaviour> Live() => scene.Where(g => g.activeInHierarchy)
+        static List<MonoBehaviour> Live() => Active
             .SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(m => m.enabled).ToList();
 
         public static void Frame()
@@ -211,7 +212,7 @@ namespace UnityEngine
             var due = routines.Where(r => r.until <= Time.time + 1e-4f).ToList();
             routines.RemoveAll(due.Contains);
             foreach (var (m, routine, _) in due) if (m != null) Step(m, routine);
-            foreach (Rigidbody2D body in scene.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null))
+            foreach (Rigidbody2D body in Active.Select(g => g.GetComponent<Rigidbody2D>()).Where(b => b != null))
             {
                 body.velocity.y -= 9.81f * body.gravityScale * Time.deltaTime;
                 body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
@@ -232,7 +233,7 @@ namespace UnityEngine
 
         static void Triggers()
         {
-            List<Collider2D> colliders = scene.Where(g => g.activeInHierarchy)
+            List<Collider2D> colliders = Active
                 .SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
             HashSet<(Collider2D, Collider2D)> now = new();
             foreach (Collider2D a in colliders)

@@ -27,7 +27,7 @@ public class GameTests
     }
 
     static PlayerController Player => PlayerController.Instance;
-    static GameObject Named(string name) => Engine.Objects.First(g => g.name == name);
+    static GameObject Named(string name) => Engine.Active.First(g => g.name == name);
     static string TextOf(string name) => Named(name).GetComponent<Text>().text;
     static Vector3 At(float x, float y) => new Vector3(x, y, 0);
 
