@@ -98,10 +98,10 @@ public class DomainBehavior : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs for any collider leaving, not only the player, so the scroll closes and the page sound
-    /// plays on every exit.
+    /// Only the player leaving closes the scroll and plays the page sound.
     /// </summary>
     void OnTriggerExit2D(Collider2D target) {
+        if (target.tag != "Player") return;
 
         
         scrollAnimator.SetTrigger("scrollOut");

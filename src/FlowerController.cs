@@ -59,9 +59,11 @@ public class FlowerController : MonoBehaviour {
         else {
             Debug.Log("Flower at " + flowerGridPosition + "thinks it has ground at " + groundPosition);
         }
-        // An overlay tile on the cell destroys the flower, checked every frame.
+        // An overlay tile on the cell destroys the flower, checked every frame; it leaves
+        // FlowerManager's list first so Propagate never reaches it.
         if (overlayMap.HasTile(groundPosition)){
             Debug.Log("A flower was on private property" + groundPosition);
+            FlowerManager.AllFlowers.Remove(this);
             Destroy(this.gameObject);
         }
 

@@ -12,8 +12,8 @@ public class FlowerManager: MonoBehaviour
     FlowerController currentFlower;
 
     /// <summary>
-    /// Static, so entries outlive scene loads and destroyed flowers stay listed unless removed
-    /// elsewhere.
+    /// Static, so entries outlive scene loads; a flower on private property removes itself before
+    /// it is destroyed.
     /// </summary>
     public static List<FlowerController> AllFlowers = new List<FlowerController>();
 

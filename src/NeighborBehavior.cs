@@ -24,8 +24,8 @@ public class NeighborBehavior : CursorInteractableMB
     public int debt;
 
     /// <summary>
-    /// Setup waits 0.1 seconds before running, so Update can run first with rb, renderers and the
-    /// Animator still unassigned.
+    /// Setup waits 0.1 seconds before running; Update waits for it, as rb, renderers and the
+    /// Animator are unassigned until then.
     /// </summary>
     private System.Collections.IEnumerator Start()
     {
@@ -53,6 +53,7 @@ public class NeighborBehavior : CursorInteractableMB
     // Update is called once per frame
     void Update()
     {
+        if (rb == null) return;
         neighborGridPosition = groundMap.WorldToCell(this.transform.position);
         Debug.Log("The neighbor thinks it's at location " + neighborGridPosition);
         Vector3Int neighborGridStandingPosition = new Vector3Int(neighborGridPosition.x, neighborGridPosition.y, 0);

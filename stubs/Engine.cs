@@ -87,8 +87,10 @@ namespace UnityEngine
         public string tag => gameObject.tag;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         internal override bool Dead => destroyed || gameObject.destroyed;
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public T GetComponent<T>() => Dead ? throw new MissingReferenceException($"{name} has been destroyed") : gameObject.GetComponent<T>();
     }
+
+    public class MissingReferenceException : Exception { public MissingReferenceException(string message) : base(message) { } }
 
     public class Transform : Component
     {
