@@ -48,7 +48,7 @@ public class DomainBehavior : MonoBehaviour
        
         // While the player is falling no agreement letter is offered, but the scroll can still
         // appear.
-        bool eyesUp = playerObject.GetComponent<PlayerController>().falling;
+        bool playerFalling = playerObject.GetComponent<PlayerController>().falling;
         if (target.tag == "Player") {
 
            
@@ -62,7 +62,7 @@ public class DomainBehavior : MonoBehaviour
                 hasAgreement = true;
             }
             // Input stays locked here until the letter closes it elsewhere.
-            if (!hasAgreement && !eyesUp) {
+            if (!hasAgreement && !playerFalling) {
                 
                 playerObject.GetComponent<PlayerController>().inputLock = true;
                 letterObject.GetComponent<AgreementBehavior>().WriteAgreement(obeliskName, obeliskHeight, obeliskID);

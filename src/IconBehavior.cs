@@ -32,7 +32,7 @@ public class IconBehavior : MonoBehaviour, IPointerDownHandler, IBeginDragHandle
     /// <summary>
     /// Shared across all icons so at most one is highlighted at a time.
     /// </summary>
-    static IconBehavior currentHighlighticon;
+    static IconBehavior currentHighlightIcon;
 
     private void Awake() {
         rectTransform = GetComponent<RectTransform>();
@@ -86,13 +86,13 @@ public class IconBehavior : MonoBehaviour, IPointerDownHandler, IBeginDragHandle
     public void selectIcon() {
 
         // The previous icon is restored first so two never show as selected.
-        if (currentHighlighticon != null)
+        if (currentHighlightIcon != null)
         {
-            currentHighlighticon.deselectIcon();
+            currentHighlightIcon.deselectIcon();
             
         }
 
-        currentHighlighticon = this;
+        currentHighlightIcon = this;
         iconSprite.sprite = selectedSprite;
         selected = true;
         // Selected style swaps colours: black background, white label.
