@@ -77,7 +77,7 @@ public class DomainBehavior : MonoBehaviour
                 // base.
                 float heightOffset = obeliskHeight* 0.5f;
                 // z of 1 keeps the popup in front of the map layers.
-                Vector3 popupPosition = new Vector3(thisObeliskBasePosition.x, thisObeliskBasePosition.y + heightOffset, 0+1);
+                Vector3 popupPosition = new Vector3(thisObeliskBasePosition.x, thisObeliskBasePosition.y + heightOffset, 1);
                 scrollPopup.transform.position = popupPosition;
 
                 scrollPopup.SetActive(true);

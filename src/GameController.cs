@@ -166,8 +166,7 @@ public class GameController : MonoBehaviour {
         int namepart3 = UnityEngine.Random.Range(0, third.Count);
         string namepart3string = third[namepart3];
 
-        string fullobeliskname = namepart1string + namepart2string + namepart3string;
-        return fullobeliskname;
+        return namepart1string + namepart2string + namepart3string;
     }
 
     /// <summary>
@@ -181,8 +180,7 @@ public class GameController : MonoBehaviour {
         
         GameObject thisObelisk = Instantiate(obelisk, centerCoords, Quaternion.identity);
         ObeliskController thisObeliskController = thisObelisk.GetComponent<ObeliskController>();
-        var fullObeliskName = NameObelisk();
-        thisObeliskController.obName = fullObeliskName;
+        thisObeliskController.obName = NameObelisk();
         thisObeliskController.obID = obeliskNumber;
         thisObeliskController.obHeight = height;
         thisObeliskController.obCoords = coords;

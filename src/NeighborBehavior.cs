@@ -27,7 +27,7 @@ public class NeighborBehavior : CursorInteractableMB
     /// Setup waits 0.1 seconds before running; Update waits for it, as rb, renderers and the
     /// Animator are unassigned until then.
     /// </summary>
-    private System.Collections.IEnumerator Start()
+    private IEnumerator Start()
     {
         yield return new WaitForSeconds(.1f);
         rb = GetComponent<Rigidbody2D>();
