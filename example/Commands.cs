@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-    const string Usage = "commands: click X Y | ui NAME [COUNT] | drag NAME DX DY | wait SECONDS | look | quit";
+    public const string Usage = "commands: click X Y | ui NAME [COUNT] | drag NAME DX DY | wait SECONDS | look | quit";
 
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 

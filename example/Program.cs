@@ -6,6 +6,6 @@ using UnityEngine;
 Scenes.Register();
 Engine.Load(0);
 Engine.Frame();
-Console.WriteLine("commands: click X Y | ui NAME [COUNT] | drag NAME DX DY | wait SECONDS | look | quit");
+Console.WriteLine(Commands.Usage);
 string line;
 while ((line = Console.ReadLine()) != null && Commands.Run(line)) { }
